@@ -1,0 +1,32 @@
+using Android.App;
+using AndroidX.Core.App;
+using Almenix.Services;
+
+namespace Almenix.Android.Services
+{
+    public class NotificationService : INotificationService
+    {
+        #region Methods
+
+        public bool AreNotificationsEnabled()
+        {
+            var isNotificationsEnabled = NotificationManagerCompat.From(Application.Context).AreNotificationsEnabled();
+            return isNotificationsEnabled;
+        }
+
+        /// <summary>
+        /// Android keeps no app badge count here, so the getter always reports 0 and the setter is
+        /// a no-op.
+        /// </summary>
+        public int GetBadgeNumber()
+        {
+            return 0;
+        }
+
+        public void SetBadgeNumber(int badgeNumber)
+        {
+        }
+
+        #endregion
+    }
+}
