@@ -384,6 +384,14 @@ namespace SyleRix
                 Resources.Remove("SendPhotosPageTitle");
                 Resources.Remove("SendPhotosPagePhotoFrameBorderColor");
                 Resources.Remove("SendPhotosPagePhotoFrameBackgroundColor");
+
+                // Removing a key does not reach the elements that look it up with DynamicResource,
+                // so the merged light colours are added again, which hands them their values.
+                foreach (var lightColours in new List<Xamarin.Forms.ResourceDictionary>(Resources.MergedDictionaries))
+                {
+                    Resources.MergedDictionaries.Remove(lightColours);
+                    Resources.MergedDictionaries.Add(lightColours);
+                }
             }
         }
     }

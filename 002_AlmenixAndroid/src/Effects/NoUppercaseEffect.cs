@@ -3,6 +3,9 @@ using Android.Graphics;
 using Android.Widget;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: Xamarin.Forms.ResolutionGroupName("Almenix")]
+[assembly: Xamarin.Forms.ExportEffect(typeof(Almenix.Android.Effects.NoUppercaseEffect), nameof(Almenix.Android.Effects.NoUppercaseEffect))]
+
 namespace Almenix.Android.Effects
 {
     /// <summary>

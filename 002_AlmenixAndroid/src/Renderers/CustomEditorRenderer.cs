@@ -4,6 +4,8 @@ using Almenix.CustomControls;
 using Xamarin.Forms.Platform.Android;
 using Color = Android.Graphics.Color;
 
+[assembly: Xamarin.Forms.ExportRenderer(typeof(CustomEditor), typeof(Almenix.Android.Renderers.CustomEditorRenderer))]
+
 namespace Almenix.Android.Renderers
 {
     /// <summary>

@@ -7,8 +7,31 @@ using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 using WebView = Android.Webkit.WebView;
 
+[assembly: ExportRenderer(typeof(Xamarin.Forms.WebView), typeof(Almenix.Android.Renderers.CustomHybridWebViewRenderer))]
+
 namespace Almenix.Android.Renderers
 {
+    /// <summary>
+    /// Installs CustomWebChromeClient and lets pages open new windows, so a new-window link
+    /// opens outside the app.
+    /// </summary>
+    public class CustomHybridWebViewRenderer : WebViewRenderer
+    {
+        public CustomHybridWebViewRenderer (Context context) : base (context)
+        {
+        }
+
+        protected override void OnElementChanged (ElementChangedEventArgs<Xamarin.Forms.WebView> e)
+        {
+            base.OnElementChanged (e);
+
+            if (Control != null) {
+                Control.SetWebChromeClient (new CustomWebChromeClient ());
+                Control.Settings.SetSupportMultipleWindows (true);
+            }
+        }
+    }
+
     /// <summary>
     /// When a page asks for a new window, a fresh WebView is handed back through the transport
     /// message, so the link lands in CustomWebViewClient.

@@ -16,6 +16,8 @@ using Xamarin.Forms.Platform.Android;
 using Application = Android.App.Application;
 using GoogleMap = Android.Gms.Maps.GoogleMap;
 
+[assembly: Xamarin.Forms.ExportRenderer(typeof(CustomMap), typeof(Almenix.Android.Renderers.CustomMapRenderer))]
+
 namespace Almenix.Android.Renderers
 {
     /// <summary>

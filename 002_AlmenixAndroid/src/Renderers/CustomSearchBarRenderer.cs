@@ -4,6 +4,8 @@ using Almenix.CustomControls;
 using Xamarin.Forms.Platform.Android;
 using Color = Android.Graphics.Color;
 
+[assembly: Xamarin.Forms.ExportRenderer(typeof(CustomSearchBar), typeof(Almenix.Android.Renderers.CustomSearchBarRenderer))]
+
 namespace Almenix.Android.Renderers
 {
     public class CustomSearchBarRenderer : SearchBarRenderer

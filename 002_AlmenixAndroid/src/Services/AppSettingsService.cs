@@ -4,6 +4,8 @@ using Android.Provider;
 using AndroidUri = Android.Net.Uri;
 using Almenix.Services;
 
+[assembly: Xamarin.Forms.Dependency(typeof(Almenix.Android.Services.AppSettingsService))]
+
 namespace Almenix.Android.Services
 {
     public class AppSettingsService : IAppSettingsService

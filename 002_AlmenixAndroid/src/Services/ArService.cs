@@ -2,6 +2,8 @@ using Android.Content;
 using Plugin.CurrentActivity;
 using Almenix.Services;
 
+[assembly: Xamarin.Forms.Dependency(typeof(Almenix.Android.Services.ArService))]
+
 namespace Almenix.Android.Services
 {
     public class ArService : IArService

@@ -1,6 +1,8 @@
 using Android.Locations;
 using Almenix.Services;
 
+[assembly: Xamarin.Forms.Dependency(typeof(Almenix.Android.Services.GeocoderService))]
+
 namespace Almenix.Android.Services
 {
     public class GeocoderService : IGeocoderService

@@ -8,6 +8,8 @@ using Almenix.Models.Nfc;
 using Almenix.Services;
 using Application = Android.App.Application;
 
+[assembly: Xamarin.Forms.Dependency(typeof(Almenix.Android.Services.NfcService))]
+
 namespace Almenix.Android.Services
 {
     public class NfcService : INfcService

@@ -2,6 +2,8 @@ using Android.App;
 using AndroidX.Core.App;
 using Almenix.Services;
 
+[assembly: Xamarin.Forms.Dependency(typeof(Almenix.Android.Services.NotificationService))]
+
 namespace Almenix.Android.Services
 {
     public class NotificationService : INotificationService

@@ -4,6 +4,8 @@ using Android.Net;
 using Plugin.CurrentActivity;
 using Almenix.Services;
 
+[assembly: Xamarin.Forms.Dependency(typeof(Almenix.Android.Services.SocialService))]
+
 namespace Almenix.Android.Services
 {
     public class SocialService : ISocialService

@@ -8,6 +8,8 @@ using Almenix.Services;
 using Xamarin.Forms;
 using AndroidUri = Android.Net.Uri;
 
+[assembly: Dependency(typeof(Almenix.Android.Services.ImageCropper.ImageCropperService))]
+
 namespace Almenix.Android.Services.ImageCropper
 {
     public class ImageCropperService : IImageCropperService

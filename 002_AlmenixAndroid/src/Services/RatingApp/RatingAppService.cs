@@ -3,6 +3,8 @@ using Almenix.Android.ViewModels.Services.RatingApp;
 using Almenix.Configuration;
 using Almenix.Services;
 
+[assembly: Xamarin.Forms.Dependency(typeof(Almenix.Android.Services.RatingApp.RatingAppService))]
+
 namespace Almenix.Android.Services.RatingApp
 {
     public class RatingAppService : IRatingAppService

@@ -1,0 +1,8 @@
+using Xamarin.Forms;
+
+namespace Almenix.CustomControls
+{
+    public class CustomSearchBar : SearchBar
+    {
+    }
+}

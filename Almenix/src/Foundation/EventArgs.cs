@@ -1,0 +1,12 @@
+namespace Almenix.Foundation
+{
+    public class EventArgs<T> : System.EventArgs
+    {
+        public EventArgs(T value)
+        {
+            Value = value;
+        }
+
+        public T Value { get; }
+    }
+}

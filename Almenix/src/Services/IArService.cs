@@ -1,0 +1,7 @@
+namespace Almenix.Services
+{
+    public interface IArService
+    {
+        void TryOpenArUrl(string url, out string fallbackUrl);
+    }
+}

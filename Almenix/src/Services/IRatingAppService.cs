@@ -1,0 +1,7 @@
+namespace Almenix.Services
+{
+    public interface IRatingAppService
+    {
+        void Rate(int numberOfStarts);
+    }
+}

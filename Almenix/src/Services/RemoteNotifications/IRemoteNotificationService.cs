@@ -1,0 +1,9 @@
+using System.Threading.Tasks;
+
+namespace Almenix.Services.RemoteNotifications
+{
+    public interface IRemoteNotificationService
+    {
+        Task RegisteredForRemoteNotifications(string token);
+    }
+}

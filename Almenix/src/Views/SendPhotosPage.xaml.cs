@@ -1,0 +1,12 @@
+using Xamarin.Forms;
+
+namespace Almenix.Views
+{
+    public partial class SendPhotosPage : ContentPage
+    {
+        public SendPhotosPage()
+        {
+            InitializeComponent();
+        }
+    }
+}

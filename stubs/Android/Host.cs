@@ -1,0 +1,110 @@
+// Stand-in for the Android system (there is no Android here): boots the stand-in phone with the
+// app installed, launches activities and runs their lifecycle as Android does, delivers intents
+// and activity results, and holds what the platform shows: alerts and notifications.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Xml.Linq;
+using Android.App;
+using Android.Content;
+using Android.Content.PM;
+using Android.Runtime;
+using Rg.Plugins.Popup.Services;
+using Xamarin.Forms.Internals;
+
+namespace StandIn
+{
+    public static class AndroidHost
+    {
+        static readonly XNamespace AndroidXml = "http://schemas.android.com/apk/res/android";
+        static (Activity Activity, int RequestCode) _resultRequest;
+
+        public static Activity Current { get; private set; }
+        public static string PackageName { get; private set; }
+        public static List<Notification> Notifications { get; } = new List<Notification>();
+
+        /// <summary>The alert that the app shows, until it is answered with SetResult.</summary>
+        public static AlertArguments Alert { get; set; }
+
+        /// <summary>A fresh phone on which the app is installed, with the permissions of its manifest.</summary>
+        public static void Boot()
+        {
+            Phone.Reset();
+            Current = null;
+            Alert = null;
+            Notifications.Clear();
+            while (PopupNavigation.Instance.PopupStack.Count > 0)
+                PopupNavigation.Instance.PopAsync();
+
+            var manifest = XDocument.Load(Path.Combine(AppContext.BaseDirectory, "AndroidManifest.xml")).Root;
+            PackageName = (string)manifest.Attribute("package");
+            Phone.InstalledPackages.Add(PackageName);
+            foreach (var permission in manifest.Elements("uses-permission"))
+                Phone.GrantedPermissions.Add((string)permission.Attribute(AndroidXml + "name"));
+        }
+
+        public static T Launch<T>(Intent intent = null) where T : Activity => (T)Launch(typeof(T), intent ?? new Intent());
+
+        static Activity Launch(Type type, Intent intent)
+        {
+            Current?.Pause();
+            Current = (Activity)Activator.CreateInstance(type);
+            Current.Intent = intent;
+            Current.Create();
+            return Current;
+        }
+
+        /// <summary>The user leaves the app, or comes back to it.</summary>
+        public static void Pause() => Current.Pause();
+        public static void Resume() => Current.Resume();
+
+        /// <summary>The activity that was started for a result finishes with this result.</summary>
+        public static void FinishWithResult(Result resultCode, Intent data) =>
+            _resultRequest.Activity.ActivityResult(_resultRequest.RequestCode, resultCode, data);
+
+        internal static void StartActivity(Intent intent, Activity forResult = null, int requestCode = -1)
+        {
+            if (intent.Package != null && !Phone.InstalledPackages.Contains(intent.Package))
+                throw new ActivityNotFoundException("No Activity found to handle " + intent);
+
+            Phone.Log.Add("start " + intent);
+            if (forResult != null)
+                _resultRequest = (forResult, requestCode);
+            if (intent.Component == null)
+                return;
+
+            var singleTop = intent.Flags.HasFlag(ActivityFlags.SingleTop)
+                || intent.Component.GetCustomAttribute<ActivityAttribute>()?.LaunchMode == LaunchMode.SingleTop;
+            if (singleTop && Current?.GetType() == intent.Component)
+                Current.NewIntent(intent);
+            else
+                Launch(intent.Component, intent);
+        }
+    }
+
+    /// <summary>
+    /// The app's resources: ids from its Resource designer class, files from its Resources folder.
+    /// </summary>
+    static class ResourceTable
+    {
+        static Type Designer => AppDomain.CurrentDomain.GetAssemblies()
+            .Select(a => (Assembly: a, Attribute: a.GetCustomAttribute<ResourceDesignerAttribute>()))
+            .Where(x => x.Attribute?.IsApplication == true)
+            .Select(x => x.Assembly.GetType(x.Attribute.FullName)).First();
+
+        public static int IdOf(string type, string name) =>
+            (int)Designer.GetNestedTypes().First(t => t.Name.Equals(type, StringComparison.OrdinalIgnoreCase)).GetField(name).GetValue(null);
+
+        public static (string Type, string Name) Find(int id) => Designer.GetNestedTypes()
+            .SelectMany(t => t.GetFields().Where(f => (int)f.GetValue(null) == id).Select(f => (t.Name.ToLowerInvariant(), f.Name))).First();
+
+        public static string FileOf(int id)
+        {
+            var (type, name) = Find(id);
+            return Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "Resources"), name + ".*", SearchOption.AllDirectories)
+                .First(f => Path.GetFileName(Path.GetDirectoryName(f)).StartsWith(type));
+        }
+    }
+}

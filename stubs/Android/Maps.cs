@@ -1,0 +1,144 @@
+// Stand-in for Google Play services' maps and the Xamarin.Forms.Maps Android renderer (neither is
+// served here): a map that holds markers and an info window adapter, and raises the info window's
+// long click. No map is drawn.
+using System;
+using System.Collections.Generic;
+using Android.Gms.Maps;
+using Android.Gms.Maps.Model;
+using Android.Graphics;
+using Xamarin.Forms.Platform.Android;
+
+namespace Android.Gms.Maps
+{
+    public class MapView : Views.View
+    {
+        public MapView(Content.Context context) : base(context) { }
+    }
+
+    public class GoogleMap
+    {
+        IInfoWindowAdapter _infoWindowAdapter;
+
+        public event EventHandler<InfoWindowLongClickEventArgs> InfoWindowLongClick;
+
+        public List<Marker> Markers { get; } = new List<Marker>();
+
+        public Marker AddMarker(MarkerOptions options)
+        {
+            var marker = new Marker(options);
+            Markers.Add(marker);
+            return marker;
+        }
+
+        public void SetInfoWindowAdapter(IInfoWindowAdapter adapter) => _infoWindowAdapter = adapter;
+
+        /// <summary>The user taps a marker: its info window, or null for the map's default bubble.</summary>
+        public Views.View ShowInfoWindow(Marker marker) => _infoWindowAdapter?.GetInfoWindow(marker) ?? _infoWindowAdapter?.GetInfoContents(marker);
+
+        /// <summary>The user long-clicks a marker's info window.</summary>
+        public void LongClickInfoWindow(Marker marker) => InfoWindowLongClick?.Invoke(this, new InfoWindowLongClickEventArgs(marker));
+
+        public interface IInfoWindowAdapter
+        {
+            Views.View GetInfoContents(Marker marker);
+            Views.View GetInfoWindow(Marker marker);
+        }
+
+        public class InfoWindowLongClickEventArgs : EventArgs
+        {
+            public InfoWindowLongClickEventArgs(Marker marker) => Marker = marker;
+
+            public Marker Marker { get; }
+        }
+    }
+}
+
+namespace Android.Gms.Maps.Model
+{
+    public class LatLng
+    {
+        public LatLng(double latitude, double longitude)
+        {
+            Latitude = latitude;
+            Longitude = longitude;
+        }
+
+        public double Latitude { get; }
+        public double Longitude { get; }
+    }
+
+    public class BitmapDescriptor
+    {
+        internal BitmapDescriptor(Bitmap bitmap) => Bitmap = bitmap;
+
+        public Bitmap Bitmap { get; }
+    }
+
+    public static class BitmapDescriptorFactory
+    {
+        public static BitmapDescriptor FromBitmap(Bitmap image) => new BitmapDescriptor(image);
+    }
+
+    public class MarkerOptions
+    {
+        public LatLng Position { get; private set; }
+        public string Title { get; private set; }
+        public string Snippet { get; private set; }
+        public BitmapDescriptor Icon { get; private set; }
+
+        public MarkerOptions SetPosition(LatLng position) => Set(() => Position = position);
+        public MarkerOptions SetTitle(string title) => Set(() => Title = title);
+        public MarkerOptions SetSnippet(string snippet) => Set(() => Snippet = snippet);
+        public MarkerOptions SetIcon(BitmapDescriptor icon) => Set(() => Icon = icon);
+
+        MarkerOptions Set(Action set)
+        {
+            set();
+            return this;
+        }
+    }
+
+    public class Marker
+    {
+        internal Marker(MarkerOptions options)
+        {
+            Position = options.Position;
+            Title = options.Title;
+            Snippet = options.Snippet;
+            Icon = options.Icon;
+        }
+
+        public LatLng Position { get; }
+        public string Title { get; }
+        public string Snippet { get; }
+        public BitmapDescriptor Icon { get; }
+    }
+}
+
+namespace Xamarin.Forms.Maps.Android
+{
+    /// <summary>The map is ready as soon as the element is set; each pin then gets a marker.</summary>
+    public class MapRenderer : ViewRenderer<Map, MapView>
+    {
+        public MapRenderer(global::Android.Content.Context context) : base(context) { }
+
+        protected GoogleMap NativeMap { get; private set; }
+
+        protected override void OnElementChanged(ElementChangedEventArgs<Map> e)
+        {
+            base.OnElementChanged(e);
+            if (NativeMap == null && e.NewElement != null)
+                OnMapReady(new GoogleMap());
+        }
+
+        protected virtual void OnMapReady(GoogleMap map)
+        {
+            NativeMap = map;
+            foreach (var pin in Element.Pins)
+                map.AddMarker(CreateMarker(pin));
+        }
+
+        protected virtual MarkerOptions CreateMarker(Pin pin) =>
+            new MarkerOptions().SetPosition(new LatLng(pin.Position.Latitude, pin.Position.Longitude)).SetTitle(pin.Label).SetSnippet(pin.Address);
+    }
+}
