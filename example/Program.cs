@@ -6,11 +6,7 @@ using Xamarin.Essentials;
 
 namespace SyleRix.Example
 {
-    /// <summary>
-    /// Plays the phone: boots the stand-in phone (argument "dark" for the dark device theme),
-    /// launches MainActivity, prints the screen and takes taps. A number taps that element,
-    /// "back" closes the top page; after each line what the phone was asked is printed.
-    /// </summary>
+    // Plays the phone; see README.md, Start.
     public static class Program
     {
         public static void Main(string[] args)

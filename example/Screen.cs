@@ -9,10 +9,8 @@ using Xamarin.Forms;
 
 namespace SyleRix.Example
 {
-    /// <summary>
-    /// Reads the screen of the stand-in phone: the texts of the top page (or of the alert over it)
-    /// in order, each tappable element with the action of a tap.
-    /// </summary>
+    // Reads the stand-in phone's screen: the texts of the top page, or of the alert over it, in
+    // order, each tappable with the action of a tap.
     public static class Screen
     {
         public static Page TopPage => (Page)PopupNavigation.Instance.PopupStack.LastOrDefault() ?? ((NavigationPage)Application.Current.MainPage).CurrentPage;
@@ -39,7 +37,6 @@ namespace SyleRix.Example
             return entries;
         }
 
-        /// <summary>The phone's back button: closes the popup, or the page, on top.</summary>
         public static void Back()
         {
             if (PopupNavigation.Instance.PopupStack.Count > 0)
@@ -76,7 +73,7 @@ namespace SyleRix.Example
                 Visit(child, entries);
         }
 
-        /// <summary>A glyph-only button is named by its AutomationId, or its item's Name or ItemType.</summary>
+        // A glyph-only button is named by its AutomationId, or its item's Name or ItemType.
         static string Name(Button button)
         {
             var text = Glyphs(button.Text);
@@ -87,7 +84,6 @@ namespace SyleRix.Example
             return $"{button.AutomationId ?? item?.Name ?? item?.ItemType.ToString()} {text}{(item?.IsSelected == true ? " (selected)" : "")}";
         }
 
-        /// <summary>Icon-font glyphs (private use code points) are shown by their code.</summary>
         static string Glyphs(string text) =>
             string.Concat((text ?? "").Select(c => c >= '\uE000' && c <= '\uF8FF' ? $"<{(int)c:X4}>" : c.ToString()));
     }

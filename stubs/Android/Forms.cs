@@ -71,7 +71,7 @@ namespace Xamarin.Forms.Platform.Android
         Application _application;
         bool _started;
 
-        /// <summary>Shows the app's pages: each page that is shown is platform-enabled, and its alerts wait for an answer.</summary>
+        // Each page shown is platform-enabled; its alerts wait for an answer.
         protected void LoadApplication(Application application)
         {
             _application = application;
@@ -127,7 +127,6 @@ namespace Xamarin.Forms.Platform.Android
 
     public static class Platform
     {
-        /// <summary>As the platform does it: the registered handler, created with the context, then given the element.</summary>
         public static IVisualElementRenderer CreateRendererWithContext(VisualElement element, Context context)
         {
             var renderer = (IVisualElementRenderer)Activator.CreateInstance(Registrar.Registered.GetHandlerType(element.GetType()), context);

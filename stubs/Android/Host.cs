@@ -25,10 +25,9 @@ namespace StandIn
         public static string PackageName { get; private set; }
         public static List<Notification> Notifications { get; } = new List<Notification>();
 
-        /// <summary>The alert that the app shows, until it is answered with SetResult.</summary>
         public static AlertArguments Alert { get; set; }
 
-        /// <summary>A fresh phone on which the app is installed, with the permissions of its manifest.</summary>
+        // A fresh phone on which the app is installed, with the permissions of its manifest.
         public static void Boot()
         {
             Phone.Reset();
@@ -56,11 +55,10 @@ namespace StandIn
             return Current;
         }
 
-        /// <summary>The user leaves the app, or comes back to it.</summary>
         public static void Pause() => Current.Pause();
         public static void Resume() => Current.Resume();
 
-        /// <summary>The activity that was started for a result finishes with this result.</summary>
+        // The activity that was started for a result finishes with this result.
         public static void FinishWithResult(Result resultCode, Intent data) =>
             _resultRequest.Activity.ActivityResult(_resultRequest.RequestCode, resultCode, data);
 
@@ -84,9 +82,7 @@ namespace StandIn
         }
     }
 
-    /// <summary>
-    /// The app's resources: ids from its Resource designer class, files from its Resources folder.
-    /// </summary>
+    // The app's resources: ids from its Resource designer class, files from its Resources folder.
     static class ResourceTable
     {
         static Type Designer => AppDomain.CurrentDomain.GetAssemblies()

@@ -57,7 +57,6 @@ namespace AndroidX.Core.App
 
         public bool AreNotificationsEnabled() => Phone.NotificationsEnabled;
 
-        /// <summary>Shown only where the phone lets the app post notifications.</summary>
         public void Notify(int id, Notification notification)
         {
             if (!Phone.NotificationsEnabled)
@@ -83,7 +82,7 @@ namespace Com.Theartofdev.Edmodo.Cropper
 
         public static ActivityBuilder Activity(AndroidUri uri) => new ActivityBuilder(uri);
 
-        /// <summary>The crop activity answers with the cropped image's URI as the result's data.</summary>
+        // The crop activity answers with the cropped image's URI as the result's data.
         public static ActivityResult GetActivityResult(Intent data) => data == null ? null : new ActivityResult(data.Data);
 
         public class ActivityResult

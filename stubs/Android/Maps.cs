@@ -32,10 +32,10 @@ namespace Android.Gms.Maps
 
         public void SetInfoWindowAdapter(IInfoWindowAdapter adapter) => _infoWindowAdapter = adapter;
 
-        /// <summary>The user taps a marker: its info window, or null for the map's default bubble.</summary>
+        // The user taps a marker: its info window, or null for the map's default bubble.
         public Views.View ShowInfoWindow(Marker marker) => _infoWindowAdapter?.GetInfoWindow(marker) ?? _infoWindowAdapter?.GetInfoContents(marker);
 
-        /// <summary>The user long-clicks a marker's info window.</summary>
+        // The user long-clicks a marker's info window.
         public void LongClickInfoWindow(Marker marker) => InfoWindowLongClick?.Invoke(this, new InfoWindowLongClickEventArgs(marker));
 
         public interface IInfoWindowAdapter
@@ -117,7 +117,7 @@ namespace Android.Gms.Maps.Model
 
 namespace Xamarin.Forms.Maps.Android
 {
-    /// <summary>The map is ready as soon as the element is set; each pin then gets a marker.</summary>
+    // The map is ready as soon as the element is set; each pin then gets a marker.
     public class MapRenderer : ViewRenderer<Map, MapView>
     {
         public MapRenderer(global::Android.Content.Context context) : base(context) { }

@@ -275,10 +275,8 @@ namespace Android.Webkit
         public void SetWebViewClient(WebViewClient client) => _client = client;
         public void SetWebChromeClient(WebChromeClient client) => WebChromeClient = client;
 
-        /// <summary>
-        /// A link tapped in the page. A new-window link asks the chrome client for a window when
-        /// multiple windows are on, and the link then goes to that window.
-        /// </summary>
+        // A link tapped in the page; with multiple windows on, a new-window link goes to the window
+        // that the chrome client gives.
         public void FollowLink(string url, bool newWindow = false)
         {
             if (newWindow && Settings.MultipleWindows && WebChromeClient != null)

@@ -29,29 +29,10 @@ namespace Almenix.ViewModels
 
         public ObservableCollection<ItemViewModel> Items { get; } = new ObservableCollection<ItemViewModel>();
 
-        public ItemType ItemType
-        {
-            get => Item.ItemType;
-            set => Item.ItemType = value;
-        }
-
-        public string Name
-        {
-            get => Item.Name;
-            set => Item.Name = value;
-        }
-
-        public string Url
-        {
-            get => Item.Url;
-            set => Item.Url = value;
-        }
-
-        public string Username
-        {
-            get => Item.Username;
-            set => Item.Username = value;
-        }
+        public ItemType ItemType { get => Item.ItemType; set => Item.ItemType = value; }
+        public string Name { get => Item.Name; set => Item.Name = value; }
+        public string Url { get => Item.Url; set => Item.Url = value; }
+        public string Username { get => Item.Username; set => Item.Username = value; }
 
         public string GlyphOff
         {

@@ -12,12 +12,6 @@ namespace Almenix.ViewModels
 {
     public class MainViewModel : ViewModel
     {
-        #region Constant Fields
-
-        public const string RoutePlannerUrl = "https://www.google.com/maps/dir/?api=1&destination=";
-
-        #endregion
-
         #region Private Fields
 
         bool _isNavigationBarVisible;
@@ -87,7 +81,7 @@ namespace Almenix.ViewModels
                     await Share.RequestAsync(new ShareTextRequest { Text = Constant.ShareText, Uri = storeUrl });
                     break;
                 case ItemType.RoutePlanner:
-                    await Launcher.OpenAsync(RoutePlannerUrl + Constant.DestinationQueryString);
+                    await Launcher.OpenAsync("https://www.google.com/maps/dir/?api=1&destination=" + Constant.DestinationQueryString);
                     break;
                 case ItemType.Facebook:
                 case ItemType.App:
