@@ -37,8 +37,6 @@ namespace SyleRix.Example
                     Screen.Back();
                 else if (int.TryParse(line, out var number) && number >= 1 && number <= tappables.Count)
                     tappables[number - 1].Tap();
-                else
-                    Console.WriteLine("a number taps that element, back closes the top page");
             }
         }
     }

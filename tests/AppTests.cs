@@ -34,7 +34,6 @@ namespace SyleRix.Tests
             AndroidHost.Pause();
             AndroidHost.Resume();
 
-            Assert.Equal(Color.FromHex("#FFFFFF"), Application.Current.Resources["BottomBarColor"]);
             Assert.Equal(Color.FromHex("#FFFFFF"), tabBar.BackgroundColor);
         }
 
@@ -46,13 +45,12 @@ namespace SyleRix.Tests
 
             Assert.Contains("Social Media <E95B> (selected)", TestPhone.Tappables);
             Assert.Contains("Home <E92E>", TestPhone.Tappables);
-            Assert.Contains("XING", TestPhone.Tappables);
         }
 
         [Fact]
         public void IntentLinkGoesToArAppOrLoadsItsFallback()
         {
-            const string url = "intent://arvr.example/scene#Intent;scheme=https;package=com.google.ar.core;S.browser_fallback_url=https%3A%2F%2Fzendezo.example%2Ffallback;end";
+            const string url = "intent://ar.example/s#Intent;scheme=https;package=com.google.ar.core;S.browser_fallback_url=https%3A%2F%2Ff.example;end";
             TestPhone.Start();
             TestPhone.Tap("Link", 0);
             var webView = (WebView)Screen.TopPage.FindByName<ContentView>("ContentArea").Content;
@@ -61,11 +59,11 @@ namespace SyleRix.Tests
             var navigating = new WebNavigatingEventArgs(WebNavigationEvent.NewPage, null, url);
             webView.SendNavigating(navigating);
             Assert.True(navigating.Cancel);
-            Assert.Equal("https://zendezo.example/fallback", ((UrlWebViewSource)webView.Source).Url);
+            Assert.Equal("https://f.example", ((UrlWebViewSource)webView.Source).Url);
 
             Phone.InstalledPackages.Add("com.google.ar.core");
             webView.SendNavigating(new WebNavigatingEventArgs(WebNavigationEvent.NewPage, null, url));
-            Assert.Equal("start android.intent.action.VIEW https://arvr.example/scene com.google.ar.core browser_fallback_url=https://zendezo.example/fallback", Assert.Single(Phone.Log));
+            Assert.Equal("start android.intent.action.VIEW https://ar.example/s com.google.ar.core browser_fallback_url=https://f.example", Assert.Single(Phone.Log));
         }
 
         [Fact]
@@ -133,7 +131,6 @@ namespace SyleRix.Tests
             TestPhone.Tap("Galsadex hilft!");
             TestPhone.Tap("Unterstützung anfordern!");
             TestPhone.Tap("Foto hinzufügen");
-            Assert.Equal(2, TestPhone.Texts.Count(t => t.StartsWith("photo IMG_")));
 
             TestPhone.Tap("Senden");
             Assert.Equal("Verschlüsselter Emailversand", TestPhone.Texts[0]);

@@ -14,7 +14,7 @@ using Xamarin.Forms;
 
 namespace SyleRix.Droid
 {
-    [Activity(Label = "Galsadex", Icon = "@mipmap/icon", MainLauncher = true, LaunchMode = LaunchMode.SingleTop)]
+    [Activity(MainLauncher = true, LaunchMode = LaunchMode.SingleTop)]
     public class MainActivity : global::Xamarin.Forms.Platform.Android.FormsAppCompatActivity
     {
         #region Overridden Methods

@@ -22,8 +22,6 @@ namespace Android.App
     [AttributeUsage(AttributeTargets.Class)]
     public sealed class ActivityAttribute : Attribute
     {
-        public string Label { get; set; }
-        public string Icon { get; set; }
         public bool MainLauncher { get; set; }
         public LaunchMode LaunchMode { get; set; }
     }
@@ -230,12 +228,8 @@ namespace Android.Content
                 .Concat(_extras.Select(e => e.Key + "=" + (e.Value is byte[] bytes ? Convert.ToHexString(bytes) : e.Value))));
     }
 
-    public class IntentFilter
+    public record IntentFilter(string Action)
     {
-        public IntentFilter(string action) => Action = action;
-
-        public string Action { get; }
-
         public void AddCategory(string category) { }
     }
 }

@@ -43,6 +43,8 @@ namespace Xamarin.Forms
 
         class PlatformServices : IPlatformServices
         {
+            static Exception None => new NotSupportedException();
+
             public bool IsInvokeRequired => false;
             public string RuntimePlatform => Device.Android;
             public OSAppTheme RequestedTheme => Phone.Theme == Xamarin.Essentials.AppTheme.Dark ? OSAppTheme.Dark : OSAppTheme.Light;
@@ -52,14 +54,14 @@ namespace Xamarin.Forms
             public double GetNamedSize(NamedSize size, Type targetElementType, bool useOldSizes) => 14;
             public Color GetNamedColor(string name) => Color.Default;
             public void OpenUriAction(Uri uri) => Phone.Log.Add("open " + uri);
-            public Ticker CreateTicker() => throw new NotSupportedException();
-            public string GetHash(string input) => throw new NotSupportedException();
-            public string GetMD5Hash(string input) => throw new NotSupportedException();
-            public System.Threading.Tasks.Task<System.IO.Stream> GetStreamAsync(Uri uri, System.Threading.CancellationToken cancellationToken) => throw new NotSupportedException();
-            public IIsolatedStorageFile GetUserStoreForApplication() => throw new NotSupportedException();
-            public void StartTimer(TimeSpan interval, Func<bool> callback) => throw new NotSupportedException();
-            public void QuitApplication() => throw new NotSupportedException();
-            public SizeRequest GetNativeSize(VisualElement view, double widthConstraint, double heightConstraint) => throw new NotSupportedException();
+            public Ticker CreateTicker() => throw None;
+            public string GetHash(string input) => throw None;
+            public string GetMD5Hash(string input) => throw None;
+            public System.Threading.Tasks.Task<System.IO.Stream> GetStreamAsync(Uri uri, System.Threading.CancellationToken cancellationToken) => throw None;
+            public IIsolatedStorageFile GetUserStoreForApplication() => throw None;
+            public void StartTimer(TimeSpan interval, Func<bool> callback) => throw None;
+            public void QuitApplication() => throw None;
+            public SizeRequest GetNativeSize(VisualElement view, double widthConstraint, double heightConstraint) => throw None;
         }
     }
 }

@@ -18,7 +18,7 @@ namespace StandIn
 {
     public static class AndroidHost
     {
-        static readonly XNamespace AndroidXml = "http://schemas.android.com/apk/res/android";
+        internal static readonly XNamespace AndroidXml = "http://schemas.android.com/apk/res/android";
         static (Activity Activity, int RequestCode) _resultRequest;
 
         public static Activity Current { get; private set; }

@@ -17,12 +17,7 @@ namespace Firebase.Messaging
         public virtual void OnMessageReceived(RemoteMessage message) { }
     }
 
-    public class RemoteMessage
-    {
-        public RemoteMessage(IDictionary<string, string> data) => Data = data;
-
-        public IDictionary<string, string> Data { get; }
-    }
+    public record RemoteMessage(IDictionary<string, string> Data);
 }
 
 namespace AndroidX.Core.App
@@ -85,12 +80,7 @@ namespace Com.Theartofdev.Edmodo.Cropper
         // The crop activity answers with the cropped image's URI as the result's data.
         public static ActivityResult GetActivityResult(Intent data) => data == null ? null : new ActivityResult(data.Data);
 
-        public class ActivityResult
-        {
-            internal ActivityResult(AndroidUri uri) => Uri = uri;
-
-            public AndroidUri Uri { get; }
-        }
+        public record ActivityResult(AndroidUri Uri);
 
         public class ActivityBuilder
         {

@@ -13,6 +13,8 @@ namespace Android.Gms.Maps
     public class MapView : Views.View
     {
         public MapView(Content.Context context) : base(context) { }
+
+        public GoogleMap Map { get; internal set; }
     }
 
     public class GoogleMap
@@ -25,7 +27,7 @@ namespace Android.Gms.Maps
 
         public Marker AddMarker(MarkerOptions options)
         {
-            var marker = new Marker(options);
+            var marker = new Marker(options.Position, options.Title, options.Snippet, options.Icon);
             Markers.Add(marker);
             return marker;
         }
@@ -55,24 +57,9 @@ namespace Android.Gms.Maps
 
 namespace Android.Gms.Maps.Model
 {
-    public class LatLng
-    {
-        public LatLng(double latitude, double longitude)
-        {
-            Latitude = latitude;
-            Longitude = longitude;
-        }
+    public record LatLng(double Latitude, double Longitude);
 
-        public double Latitude { get; }
-        public double Longitude { get; }
-    }
-
-    public class BitmapDescriptor
-    {
-        internal BitmapDescriptor(Bitmap bitmap) => Bitmap = bitmap;
-
-        public Bitmap Bitmap { get; }
-    }
+    public record BitmapDescriptor(Bitmap Bitmap);
 
     public static class BitmapDescriptorFactory
     {
@@ -98,21 +85,7 @@ namespace Android.Gms.Maps.Model
         }
     }
 
-    public class Marker
-    {
-        internal Marker(MarkerOptions options)
-        {
-            Position = options.Position;
-            Title = options.Title;
-            Snippet = options.Snippet;
-            Icon = options.Icon;
-        }
-
-        public LatLng Position { get; }
-        public string Title { get; }
-        public string Snippet { get; }
-        public BitmapDescriptor Icon { get; }
-    }
+    public record Marker(LatLng Position, string Title, string Snippet, BitmapDescriptor Icon);
 }
 
 namespace Xamarin.Forms.Maps.Android
@@ -128,7 +101,7 @@ namespace Xamarin.Forms.Maps.Android
         {
             base.OnElementChanged(e);
             if (NativeMap == null && e.NewElement != null)
-                OnMapReady(new GoogleMap());
+                OnMapReady(Control.Map = new GoogleMap());
         }
 
         protected virtual void OnMapReady(GoogleMap map)

@@ -58,7 +58,6 @@ namespace Android.Views
 
     public class LayoutInflater
     {
-        static readonly XNamespace AndroidXml = "http://schemas.android.com/apk/res/android";
         readonly Context _context;
 
         public LayoutInflater(Context context) => _context = context;
@@ -68,7 +67,7 @@ namespace Android.Views
         View Create(XElement element)
         {
             var view = (View)Activator.CreateInstance(typeof(View).Assembly.GetType("Android.Widget." + element.Name.LocalName), _context);
-            var id = (string)element.Attribute(AndroidXml + "id");
+            var id = (string)element.Attribute(AndroidHost.AndroidXml + "id");
             if (id != null)
                 view.Id = ResourceTable.IdOf("id", id.Substring(id.IndexOf('/') + 1));
             if (view is ViewGroup group)
@@ -143,21 +142,8 @@ namespace Android.Widget
 
 namespace Android.Graphics
 {
-    public struct Color
+    public readonly record struct Color(int R, int G, int B, int A = 255)
     {
-        public Color(int r, int g, int b, int a = 255)
-        {
-            R = (byte)r;
-            G = (byte)g;
-            B = (byte)b;
-            A = (byte)a;
-        }
-
-        public byte R { get; }
-        public byte G { get; }
-        public byte B { get; }
-        public byte A { get; }
-
         public static Color White => new Color(255, 255, 255);
         public static Color Black => new Color(0, 0, 0);
         public static Color Transparent => new Color(0, 0, 0, 0);
@@ -165,23 +151,10 @@ namespace Android.Graphics
         public static explicit operator int(Color color) => color.A << 24 | color.R << 16 | color.G << 8 | color.B;
     }
 
-    public class Typeface
+    public record Typeface(string Name);
+
+    public record Bitmap(int Width, int Height)
     {
-        public Typeface(string name) => Name = name;
-
-        public string Name { get; }
-    }
-
-    public class Bitmap
-    {
-        Bitmap(int width, int height)
-        {
-            Width = width;
-            Height = height;
-        }
-
-        public int Width { get; }
-        public int Height { get; }
         public object DrawnFrom { get; internal set; }
 
         public static Bitmap CreateBitmap(int width, int height, Config config) =>
@@ -193,12 +166,7 @@ namespace Android.Graphics
         }
     }
 
-    public class Canvas
-    {
-        public Canvas(Bitmap bitmap) => Bitmap = bitmap;
-
-        public Bitmap Bitmap { get; }
-    }
+    public record Canvas(Bitmap Bitmap);
 }
 
 namespace Android.Graphics.Drawables

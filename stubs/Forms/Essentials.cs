@@ -39,16 +39,12 @@ namespace Xamarin.Essentials
 
     public static class SecureStorage
     {
-        public static Task SetAsync(string key, string value)
-        {
-            Phone.SecureStorage[key] = value;
-            return Task.CompletedTask;
-        }
+        public static Task SetAsync(string key, string value) => Task.FromResult(Phone.SecureStorage[key] = value);
     }
 
     public static class PhoneDialer
     {
-        public static void Open(string number) => Phone.Log.Add("dial " + number);
+        public static void Open(string number) => Phone.Ask("dial " + number);
     }
 
     public class ShareTextRequest
@@ -59,33 +55,17 @@ namespace Xamarin.Essentials
 
     public static class Share
     {
-        public static Task RequestAsync(ShareTextRequest request)
-        {
-            Phone.Log.Add("share " + request.Text + " " + request.Uri);
-            return Task.CompletedTask;
-        }
+        public static Task RequestAsync(ShareTextRequest request) => Phone.Ask("share " + request.Text + " " + request.Uri);
     }
 
     public static class Launcher
     {
-        public static Task OpenAsync(string uri)
-        {
-            Phone.Log.Add("open " + uri);
-            return Task.CompletedTask;
-        }
+        public static Task OpenAsync(string uri) => Phone.Ask("open " + uri);
     }
 
-    public class FileResult
-    {
-        public FileResult(string fullPath) => FullPath = fullPath;
+    public record FileResult(string FullPath);
 
-        public string FullPath { get; }
-    }
-
-    public class EmailAttachment : FileResult
-    {
-        public EmailAttachment(string fullPath) : base(fullPath) { }
-    }
+    public record EmailAttachment(string FullPath) : FileResult(FullPath);
 
     public class EmailMessage
     {
@@ -97,12 +77,8 @@ namespace Xamarin.Essentials
 
     public static class Email
     {
-        public static Task ComposeAsync(EmailMessage message)
-        {
-            Phone.Log.Add($"email to {string.Join(",", message.To)}: {message.Subject}: {message.Body}: "
-                + string.Join(",", message.Attachments.Select(a => Path.GetFileName(a.FullPath))));
-            return Task.CompletedTask;
-        }
+        public static Task ComposeAsync(EmailMessage message) => Phone.Ask($"email to {string.Join(",", message.To)}: {message.Subject}: {message.Body}: "
+            + string.Join(",", message.Attachments.Select(a => Path.GetFileName(a.FullPath))));
     }
 
     public static class MediaPicker

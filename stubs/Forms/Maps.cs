@@ -3,22 +3,7 @@ using System.Collections.Generic;
 
 namespace Xamarin.Forms.Maps
 {
-    public struct Position
-    {
-        public Position(double latitude, double longitude)
-        {
-            Latitude = latitude;
-            Longitude = longitude;
-        }
-
-        public double Latitude { get; }
-        public double Longitude { get; }
-
-        public static bool operator ==(Position left, Position right) => left.Equals(right);
-        public static bool operator !=(Position left, Position right) => !left.Equals(right);
-        public override bool Equals(object obj) => obj is Position other && Latitude == other.Latitude && Longitude == other.Longitude;
-        public override int GetHashCode() => (Latitude, Longitude).GetHashCode();
-    }
+    public readonly record struct Position(double Latitude, double Longitude);
 
     public class Pin : Element
     {

@@ -1,6 +1,7 @@
 // Stand-in for the phone the app runs on (there is none here): the settings that the example or a
 // test sets, and a log of what the app asked of the phone. Reset() gives a fresh phone.
 using System.Collections.Generic;
+using System.Threading.Tasks;
 using Xamarin.Essentials;
 
 namespace StandIn
@@ -18,6 +19,12 @@ namespace StandIn
         public static Dictionary<string, object> Preferences { get; } = new Dictionary<string, object>();
         public static Dictionary<string, string> SecureStorage { get; } = new Dictionary<string, string>();
         public static List<string> Log { get; } = new List<string>();
+
+        public static Task Ask(string request)
+        {
+            Log.Add(request);
+            return Task.CompletedTask;
+        }
 
         public static void Reset()
         {
