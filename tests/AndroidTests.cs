@@ -47,7 +47,7 @@ namespace SyleRix.Tests
         [Fact]
         public void PushTokenIsKeptAndATappedMessageSelectsItsItem()
         {
-            TestPhone.Start();
+            TestPhone.Start(() => Phone.SdkLevel = 28);
             var service = new MyFirebaseMessagingService();
             service.OnNewToken("token1");
             Assert.Equal("token1", Phone.SecureStorage["FCM_TOKEN_KEY"]);
@@ -153,7 +153,9 @@ namespace SyleRix.Tests
         public void NewWindowLinkOpensOutsideTheApp()
         {
             TestPhone.Start();
-            Render<CustomHybridWebViewRenderer>(new Xamarin.Forms.WebView()).Control.FollowLink("https://x.example/", true);
+            var webView = Render<CustomHybridWebViewRenderer>(new Xamarin.Forms.WebView()).Control;
+            webView.FollowLink("unknown:x", true);
+            webView.FollowLink("https://x.example/", true);
             Assert.Equal("start android.intent.action.VIEW https://x.example/", Assert.Single(Phone.Log));
         }
 

@@ -97,8 +97,8 @@ namespace Almenix.Android
                 intent.PutExtra(key, value);
             }
 
-            // On API 29 and above a unique identifier makes each intent distinct, so UpdateCurrent
-            // does not overwrite the extras of an earlier pending notification.
+            // A random request code, and on API 29 and above a unique identifier, make each intent
+            // distinct, so UpdateCurrent does not overwrite the extras of an earlier notification.
             if ((int)Build.VERSION.SdkInt >= 29)
             {
                 var guidKey = Guid.NewGuid();
@@ -106,7 +106,7 @@ namespace Almenix.Android
                 intent.SetIdentifier(identifier);
             }
 
-            var pendingIntent = PendingIntent.GetActivity(this, 0, intent, PendingIntentFlags.UpdateCurrent);
+            var pendingIntent = PendingIntent.GetActivity(this, new Random().Next(), intent, PendingIntentFlags.UpdateCurrent);
             var builder = new AndroidX.Core.App.NotificationCompat.Builder(context, ChannelId);
 
             int number = 1;

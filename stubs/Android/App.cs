@@ -1,6 +1,5 @@
-// Stand-in for the Android framework's app, content and system types that the app calls (no
-// Android SDK here). Starting an activity goes through StandIn.AndroidHost; what the app asks of
-// the device is answered from, and logged on, StandIn.Phone.
+// Stand-in for the Android SDK's app, content and system types that the app calls (no Android
+// SDK here); requests go to StandIn.AndroidHost and StandIn.Phone.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -100,11 +99,19 @@ namespace Android.App
 
     public class PendingIntent
     {
-        PendingIntent(Intent intent) => Intent = intent;
+        static readonly Dictionary<string, PendingIntent> Issued = new Dictionary<string, PendingIntent>();
 
-        internal Intent Intent { get; }
+        internal Intent Intent { get; private set; }
 
-        public static PendingIntent GetActivity(Context context, int requestCode, Intent intent, PendingIntentFlags flags) => new PendingIntent(intent);
+        // One per request code and intent, extras aside; UpdateCurrent gives it the new extras.
+        public static PendingIntent GetActivity(Context context, int requestCode, Intent intent, PendingIntentFlags flags)
+        {
+            var key = $"{requestCode} {intent.Action} {intent.Data} {intent.Package} {intent.Component} {intent.Identifier}";
+            var pending = Issued.GetValueOrDefault(key) ?? new PendingIntent { Intent = intent };
+            if (flags.HasFlag(PendingIntentFlags.UpdateCurrent))
+                pending.Intent = intent;
+            return Issued[key] = pending;
+        }
 
         public void Send() => AndroidHost.StartActivity(Intent);
     }
@@ -187,7 +194,13 @@ namespace Android.Content
             return this;
         }
 
-        public Intent SetIdentifier(string identifier) => this;
+        public string Identifier { get; private set; }
+
+        public Intent SetIdentifier(string identifier)
+        {
+            Identifier = identifier;
+            return this;
+        }
 
         public Intent PutExtra(string name, string value) => Put(name, value);
         public Intent PutExtra(string name, byte[] value) => Put(name, value);

@@ -1,6 +1,5 @@
-// Stand-in for Xamarin.Forms.Platform.Android (its Android build is not served here): Forms.Init,
-// the activity that loads the app and sends it start, sleep and resume, the alerts it shows,
-// and renderers that the platform creates from the registrations, with their native controls.
+// Stand-in for Xamarin.Forms.Platform.Android (not served here): Forms.Init, the activity that
+// runs the app's lifecycle and alerts, and renderers made from the registrations.
 using System;
 using System.Reflection;
 using Android.OS;

@@ -1,6 +1,5 @@
-// Stand-in for the Android system (there is no Android here): boots the stand-in phone with the
-// app installed, launches activities and runs their lifecycle as Android does, delivers intents
-// and activity results, and holds what the platform shows: alerts and notifications.
+// Stand-in for the Android system (none here): boots the phone with the app installed, runs
+// activities' lifecycle, delivers intents and results, and holds alerts and notifications.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -64,7 +63,9 @@ namespace StandIn
 
         internal static void StartActivity(Intent intent, Activity forResult = null, int requestCode = -1)
         {
-            if (intent.Package != null && !Phone.InstalledPackages.Contains(intent.Package))
+            // The phone's browser and store open web and market links; no app opens other schemes.
+            if (intent.Package != null ? !Phone.InstalledPackages.Contains(intent.Package)
+                : intent.Action == Intent.ActionView && !new[] { "http", "https", "market" }.Contains(intent.Data.ToString().Split(':')[0]))
                 throw new ActivityNotFoundException("No Activity found to handle " + intent);
 
             Phone.Log.Add("start " + intent);

@@ -1,7 +1,5 @@
-// Stand-ins for the Android libraries that the app binds and that are not served here: Firebase
-// messaging (its messages are handed to the app's service by the caller), AndroidX notifications
-// (posted notifications go to StandIn.AndroidHost), the image cropper (its activity is started for
-// a result, which the caller returns) and Plugin.CurrentActivity.
+// Stand-ins for Android libraries not served here: Firebase messaging, AndroidX notifications
+// (posted to StandIn.AndroidHost), the image cropper (an activity for a result), CurrentActivity.
 using System.Collections.Generic;
 using Android.App;
 using Android.Content;

@@ -1,6 +1,5 @@
 // Stand-in for Android's views, widgets, graphics and web view (no Android SDK here). Nothing is
-// drawn: a bitmap keeps what was drawn on it, a text view measures each character as a square of
-// its text size, and the stand-in phone's screen is 1080 by 1920 pixels.
+// drawn; text measures a square of its size per character; the screen is 1080 by 1920.
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -50,7 +50,7 @@ namespace Almenix.Android.Renderers
 
     /// <summary>
     /// Every navigation goes to an external ACTION_VIEW activity and returning true keeps the
-    /// WebView itself from loading the URL.
+    /// WebView itself from loading the URL; a link that no app can open is dropped.
     /// </summary>
     public class CustomWebViewClient : WebViewClient
     {
@@ -58,7 +58,10 @@ namespace Almenix.Android.Renderers
         {
             var context = view.Context;
             var intent = new Intent (Intent.ActionView, global::Android.Net.Uri.Parse (url));
-            context.StartActivity (intent);
+            try {
+                context.StartActivity (intent);
+            } catch (ActivityNotFoundException) {
+            }
             return true;
         }
     }

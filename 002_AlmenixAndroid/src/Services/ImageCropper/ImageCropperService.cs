@@ -44,6 +44,7 @@ namespace Almenix.Android.Services.ImageCropper
             }
             catch (Exception ex)
             {
+                Device.BeginInvokeOnMainThread(() => new ImageCropperMessenger().SendCropped(null));
             }
         }
 
