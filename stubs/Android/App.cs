@@ -99,7 +99,7 @@ namespace Android.App
 
     public class PendingIntent
     {
-        static readonly Dictionary<string, PendingIntent> Issued = new Dictionary<string, PendingIntent>();
+        internal static readonly Dictionary<string, PendingIntent> Issued = new Dictionary<string, PendingIntent>();
 
         internal Intent Intent { get; private set; }
 

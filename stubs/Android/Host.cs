@@ -33,6 +33,7 @@ namespace StandIn
             Current = null;
             Alert = null;
             Notifications.Clear();
+            PendingIntent.Issued.Clear();
             while (PopupNavigation.Instance.PopupStack.Count > 0)
                 PopupNavigation.Instance.PopAsync();
 
