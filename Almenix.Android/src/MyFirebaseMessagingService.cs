@@ -92,29 +92,24 @@ namespace Almenix.Android
             // when the notification is tapped.
             foreach (var item in data)
             {
-                var key = item.Key;
-                var value = item.Value;
-                intent.PutExtra(key, value);
+                intent.PutExtra(item.Key, item.Value);
             }
 
             // A random request code, and on API 29 and above a unique identifier, make each intent
             // distinct, so UpdateCurrent does not overwrite the extras of an earlier notification.
-            if ((int)Build.VERSION.SdkInt >= 29)
+            if (Build.VERSION.SdkInt >= BuildVersionCodes.Q)
             {
-                var guidKey = Guid.NewGuid();
-                var identifier = guidKey.ToString();
-                intent.SetIdentifier(identifier);
+                intent.SetIdentifier(Guid.NewGuid().ToString());
             }
 
             var pendingIntent = PendingIntent.GetActivity(this, new Random().Next(), intent, PendingIntentFlags.UpdateCurrent);
             var builder = new AndroidX.Core.App.NotificationCompat.Builder(context, ChannelId);
 
-            int number = 1;
             builder.SetContentTitle(contentTitle)
                    .SetContentText(contentText)
                    .SetSmallIcon(mipmapIcon)
                    .SetAutoCancel(true)
-                   .SetNumber(number)
+                   .SetNumber(1)
                    .SetContentIntent(pendingIntent);
 
             var notificationManager = AndroidX.Core.App.NotificationManagerCompat.From(this);
@@ -139,8 +134,7 @@ namespace Almenix.Android
             if (iconField == null)
                 return -1;
 
-            var value = iconField.GetValue(null);
-            return Convert.ToInt32(value);
+            return Convert.ToInt32(iconField.GetValue(null));
         }
 
         Type FindTypeWithName(string name)
@@ -159,8 +153,7 @@ namespace Almenix.Android
             if (assembly == null)
                 return null;
 
-            var type = assembly.ExportedTypes.FirstOrDefault(t => t.Name == name);
-            return type;
+            return assembly.ExportedTypes.FirstOrDefault(t => t.Name == name);
         }
 
         #endregion

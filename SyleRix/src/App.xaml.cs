@@ -113,7 +113,7 @@ namespace SyleRix
 
             // Items are added in list order, so this list's order is the order within
             // NavigationBarLeftItems; the same holds for the right bar and the tab bar below.
-            System.Collections.Generic.List<ItemViewModel> left = new System.Collections.Generic.List<ItemViewModel>()
+            List<ItemViewModel> left = new List<ItemViewModel>()
             {
                visibilityItemVM,
             };
@@ -125,7 +125,7 @@ namespace SyleRix
             // routePlannerVM is the same instance that is added to the expanding tab's Items
             // below, so any state held on it is shared between the bar button and the menu entry.
             // shareVM, by contrast, is not reused there; that menu builds its own share item.
-            System.Collections.Generic.List<ItemViewModel> right = new System.Collections.Generic.List<ItemViewModel>()
+            List<ItemViewModel> right = new List<ItemViewModel>()
             {
                 themeItemVM,
                 routePlannerVM,
@@ -137,7 +137,7 @@ namespace SyleRix
             }
 
             // Tabs
-            System.Collections.Generic.List<ItemViewModel> tabs = new System.Collections.Generic.List<ItemViewModel>()
+            List<ItemViewModel> tabs = new List<ItemViewModel>()
 			{
 				homeVM,
 

@@ -302,7 +302,7 @@ namespace Android.Content.Res
 
 namespace Android.OS
 {
-    public enum BuildVersionCodes { }
+    public enum BuildVersionCodes { Q = 29 }
 
     public class Bundle
     {

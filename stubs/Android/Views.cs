@@ -147,7 +147,7 @@ namespace Android.Graphics
         public static Color Black => new Color(0, 0, 0);
         public static Color Transparent => new Color(0, 0, 0, 0);
 
-        public static explicit operator int(Color color) => color.A << 24 | color.R << 16 | color.G << 8 | color.B;
+        public static implicit operator int(Color color) => color.A << 24 | color.R << 16 | color.G << 8 | color.B;
     }
 
     public record Typeface(string Name);

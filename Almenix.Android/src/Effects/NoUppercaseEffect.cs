@@ -24,7 +24,7 @@ namespace Almenix.Android.Effects
                 var button = Control as Button;
                 button.SetAllCaps(false);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
             }
         }

@@ -28,7 +28,7 @@ namespace Almenix.Android.Renderers
             if (e.NewElement == null)
                 return;
             var normalDrawable = new GradientDrawable ();
-            normalDrawable.SetColor ((int) Color.White);
+            normalDrawable.SetColor (Color.White);
             normalDrawable.SetCornerRadius (10);
             // The cast assumes this renderer is only attached to CustomEditor elements; any other
             // Editor would throw here.

@@ -46,8 +46,7 @@ namespace Almenix.Android.Renderers
             }
 
             if (e.NewElement != null) {
-                var formsMap = (CustomMap) e.NewElement;
-                _formsMap = formsMap;
+                _formsMap = (CustomMap) e.NewElement;
             }
         }
 
@@ -84,23 +83,20 @@ namespace Almenix.Android.Renderers
                 // A pin without a category keeps both colours null, so a font icon is drawn in the
                 // TextView's default text colour.
                 if (category != null) {
-                    var color1String = category.Color1;
-                    color1 = this.GetColorFromString (color1String);
-
-                    var color2String = category.Color2;
-                    color2 = this.GetColorFromString (color2String);
+                    color1 = this.GetColorFromString (category.Color1);
+                    color2 = this.GetColorFromString (category.Color2);
                 }
 
                 BitmapDescriptor icon1 = null;
                 {
                     // -1 marks "no drawable resource"; only BarrierIcon maps to one, other types
                     // fall through to the font-icon branch.
-                    var goodIconResource = -1;
+                    var iconResource = -1;
                     if (iconType == Models.Map.PinIconType.BarrierIcon) {
-                        goodIconResource = Resource.Drawable.ic_barrier;
+                        iconResource = Resource.Drawable.ic_barrier;
                     }
-                    if (goodIconResource != -1) {
-                        icon1 = this.BitmapDescriptorFromVector (Context, goodIconResource, scale);
+                    if (iconResource != -1) {
+                        icon1 = this.BitmapDescriptorFromVector (Context, iconResource, scale);
                     }
                     else if (iconType == Models.Map.PinIconType.FontIcon) {
                         var iconView = new TextView (Context);
@@ -178,11 +174,8 @@ namespace Almenix.Android.Renderers
                     if(category != null)
                     {
                         categoryName = category.Name;
-                        var color1String = category.Color1;
-                        var color1 = GetColorFromString(color1String);
-                        
-                        var color2String = category.Color2;
-                        var color2 = GetColorFromString(color2String);
+                        var color1 = GetColorFromString(category.Color1);
+                        var color2 = GetColorFromString(category.Color2);
                     }
                 }
                 
@@ -245,9 +238,9 @@ namespace Almenix.Android.Renderers
         /// Pins are matched by exact equality of position, so the first CustomPin at a marker's
         /// coordinates wins and two pins sharing a spot cannot be told apart.
         /// </summary>
-        private CustomPin GetCustomPin(global::Android.Gms.Maps.Model.Marker annotation)
+        private CustomPin GetCustomPin(global::Android.Gms.Maps.Model.Marker marker)
         {
-            if (annotation == null) {
+            if (marker == null) {
                 return null;
             }
 
@@ -260,7 +253,7 @@ namespace Almenix.Android.Renderers
                 return null;
             }
 
-            var markerPosition = annotation.Position;
+            var markerPosition = marker.Position;
             var markerFormsPosition = new Xamarin.Forms.Maps.Position (markerPosition.Latitude, markerPosition.Longitude);
             foreach (var cpin in customPins) {
                 if (cpin.Position == markerFormsPosition) {
@@ -325,8 +318,7 @@ namespace Almenix.Android.Renderers
             var r = Convert.ToByte(hexColor.Substring(1,2),16);
             var g = Convert.ToByte(hexColor.Substring(3,2),16);
             var b = Convert.ToByte(hexColor.Substring(5,2),16);
-            var color = new global::Android.Graphics.Color(r, g, b);
-            return color;
+            return new global::Android.Graphics.Color(r, g, b);
         }
     }
 }

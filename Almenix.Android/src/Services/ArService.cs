@@ -23,7 +23,7 @@ namespace Almenix.Android.Services
             {
                 CrossCurrentActivity.Current.Activity.StartActivity(intent);
             }
-            catch (System.Exception e)
+            catch (System.Exception)
             {
                 fallbackUrl = intent.GetStringExtra("browser_fallback_url");
             }

@@ -12,8 +12,7 @@ namespace Almenix.Android.Services
         public bool IsPresent()
         {
             // Reports whether the device provides a geocoder backend.
-            var isGeocoderPresent = Geocoder.IsPresent;
-            return isGeocoderPresent;
+            return Geocoder.IsPresent;
         }
 
         #endregion

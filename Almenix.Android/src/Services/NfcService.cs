@@ -53,8 +53,7 @@ namespace Almenix.Android.Services
 
         public NfcService()
         {
-            var context = Application.Context;
-            _nfcAdapter = NfcAdapter.GetDefaultAdapter(context);
+            _nfcAdapter = NfcAdapter.GetDefaultAdapter(Application.Context);
             // IsEnabled is captured once at construction and does not track later changes to the
             // NFC setting.
             IsEnabled = IsAvailable && _nfcAdapter.IsEnabled;
@@ -101,8 +100,7 @@ namespace Almenix.Android.Services
         /// </summary>
         internal void OnTagDiscovered(ITagInfo tagInfo)
         {
-            var eventArgs = new EventArgs<ITagInfo>(tagInfo);
-            TagDiscovered?.Invoke(this, eventArgs);
+            TagDiscovered?.Invoke(this, new EventArgs<ITagInfo>(tagInfo));
         }
 
         #endregion

@@ -12,8 +12,7 @@ namespace Almenix.Android.Services
 
         public bool AreNotificationsEnabled()
         {
-            var isNotificationsEnabled = NotificationManagerCompat.From(Application.Context).AreNotificationsEnabled();
-            return isNotificationsEnabled;
+            return NotificationManagerCompat.From(Application.Context).AreNotificationsEnabled();
         }
 
         /// <summary>

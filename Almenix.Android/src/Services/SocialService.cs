@@ -28,9 +28,7 @@ namespace Almenix.Android.Services
 
         public bool TryOpenYouTube(string username)
         {
-            var packageName = "com.google.android.youtube";
-            var url = "https://www.youtube.com/channel/" + username;
-            return OpenApp(packageName, url);
+            return OpenApp("com.google.android.youtube", "https://www.youtube.com/channel/" + username);
         }
 
         public bool TryOpenLinkedin(string linkedinUsername)

@@ -42,7 +42,7 @@ namespace Almenix.Android.Services.ImageCropper
                 activityBuilder.SetAllowRotation(true);
                 activityBuilder.Start(CrossCurrentActivity.Current.Activity);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 Device.BeginInvokeOnMainThread(() => new ImageCropperMessenger().SendCropped(null));
             }

@@ -23,15 +23,14 @@ namespace Almenix.Android.ViewModels.Services.RatingApp
 
         #region Constructors
 
-        public RatingAppPopupViewModel() : base()
+        public RatingAppPopupViewModel()
         {
             YesCommand = new Command(ExecuteYes);
             NoCommand = new Command(ExecuteNo);
 
             // The format string receives the app's full name to build the question shown in the
             // popup.
-            var doYouLike = string.Format(AppResources.RatingAppPopupViewModelDoYouLikeFormat, Constant.AppFullName);
-            DoYouLikeText = doYouLike;
+            DoYouLikeText = string.Format(AppResources.RatingAppPopupViewModelDoYouLikeFormat, Constant.AppFullName);
         }
 
         /// <summary>
