@@ -87,7 +87,7 @@ namespace Almenix.Android.Renderers
                     color2 = this.GetColorFromString (category.Color2);
                 }
 
-                BitmapDescriptor icon1 = null;
+                BitmapDescriptor markerIcon = null;
                 {
                     // -1 marks "no drawable resource"; only BarrierIcon maps to one, other types
                     // fall through to the font-icon branch.
@@ -96,7 +96,7 @@ namespace Almenix.Android.Renderers
                         iconResource = Resource.Drawable.ic_barrier;
                     }
                     if (iconResource != -1) {
-                        icon1 = this.BitmapDescriptorFromVector (Context, iconResource, scale);
+                        markerIcon = this.BitmapDescriptorFromVector (Context, iconResource, scale);
                     }
                     else if (iconType == Models.Map.PinIconType.FontIcon) {
                         var iconView = new TextView (Context);
@@ -110,13 +110,13 @@ namespace Almenix.Android.Renderers
                         iconView.TextSize = iconSize * scale;
                         iconView.Typeface = Resources.GetFont (Resource.Font.icons);
                         iconView.Text = icon;
-                        icon1 = BitmapDescriptorFromView (Context, iconView);
+                        markerIcon = BitmapDescriptorFromView (Context, iconView);
                     }
                 }
                 // Pins whose icon type matches neither branch keep the default marker from
                 // base.CreateMarker.
-                if (icon1 != null) {
-                    marker.SetIcon (icon1);
+                if (markerIcon != null) {
+                    marker.SetIcon (markerIcon);
                 }
             }
 

@@ -50,7 +50,7 @@ namespace Almenix.Android.Services.ImageCropper
 
         public Task<string> CropImageAsync(CropShapeType shapeType, int AspectRatioY, int AspectRatioX, string imageFile)
         {
-            var ntcs = new TaskCompletionSource<string>();
+            var taskCompletionSource = new TaskCompletionSource<string>();
 
             // Cropping starts before the subscription, so the result must arrive asynchronously
             // for it to be observed.
@@ -58,17 +58,17 @@ namespace Almenix.Android.Services.ImageCropper
 
             // Completes with the cropped path, or null when the path is empty, then unsubscribes
             // so only one result is taken.
-            MessagingCenter.Subscribe<ImageCropperMessenger, string>(this, "cropped", (send, path) =>
+            MessagingCenter.Subscribe<ImageCropperMessenger, string>(this, "cropped", (sender, path) =>
             {
                 if (string.IsNullOrEmpty(path))
-                    ntcs.SetResult(null);
+                    taskCompletionSource.SetResult(null);
                 else
-                    ntcs.SetResult(path);
+                    taskCompletionSource.SetResult(path);
 
                 MessagingCenter.Unsubscribe<ImageCropperMessenger, string>(this, "cropped");
             }, null);
 
-            return ntcs.Task;
+            return taskCompletionSource.Task;
         }
 
         #endregion
